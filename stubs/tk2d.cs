@@ -1,0 +1,26 @@
+// Stand-in for 2D Toolkit (tk2d): only what the game's scripts call.
+using System;
+using UnityEngine;
+
+public class tk2dUIItem : MonoBehaviour {
+	public event Action OnClick;
+
+	// A click the host fires; a disabled item takes none
+	public void Click () {
+		if (enabled && OnClick != null)
+			OnClick();
+	}
+}
+
+public class tk2dSprite : MonoBehaviour {
+	public int spriteId;
+	public string[] spriteNames; // the sprite collection's names, set by the scene
+
+	public int GetSpriteIdByName (string name) { return Array.IndexOf(spriteNames, name); }
+}
+
+public class tk2dSpriteAnimator : MonoBehaviour {
+	public string playing;
+
+	public void Play (string clip) { playing = clip; }
+}
