@@ -21,17 +21,15 @@ public static class Example {
 	}
 
 	public static StartSurfaceControl StartSurface () {
-		Engine.NewScene();
-		var camera = Make("Main Camera");
-		camera.AddComponent<Camera>();
-		camera.AddComponent<AudioSource>();
-		// The loading widget's prefab lies outside the running scene
+		// The loading widget's prefab, made before the scene and so outside it
 		var loading = Make("LoadingWidget");
 		var widget = loading.AddComponent<LoadingWidgetControl>();
 		widget.animation1 = loading.AddComponent<tk2dSpriteAnimator>();
 		widget.snow = Make("Snow", loading.transform);
-		Engine.scene.Remove(loading);
-		Engine.scene.Remove(widget.snow);
+		Engine.NewScene();
+		var camera = Make("Main Camera");
+		camera.AddComponent<Camera>();
+		camera.AddComponent<AudioSource>();
 		var start = Make("StartSurface").AddComponent<StartSurfaceControl>();
 		start.loadingPlayerPrefs = loading;
 		start.snow = Make("Snow");
@@ -56,7 +54,7 @@ public static class Example {
 		}).ToArray();
 	}
 
-	// The banner under four ancestors, the first of them NGUI's root
+	// The banner under four ancestors
 	public static houseadnew Banner () {
 		Engine.NewScene();
 		var t = Make("UI Root").transform;
@@ -66,7 +64,6 @@ public static class Example {
 		return t.gameObject.AddComponent<houseadnew>();
 	}
 
-	// L for LightStar, D for DarkStar, - hidden
 	public static string Stars (LevelButtonControl b) {
 		return string.Concat(new[] { b.star1, b.star2, b.star3 }.Select(s => s.renderer.enabled ? s.spriteNames[s.spriteId][0] : '-'));
 	}
@@ -84,21 +81,21 @@ public static class Example {
 	}
 
 	public static void Main () {
-		Console.WriteLine("== Start screen");
+		Console.WriteLine("== Start");
 		var start = StartSurface();
 		Engine.Step(2);
 		Console.WriteLine("sound {0}, music {1}, buttons back at x = 0: {2}", GameData.isOnSound, GameData.isOnBgm, start.b_MoreGame.transform.localPosition.x == 0);
 		foreach (var b in new[] { start.b_MoreGame, start.b_Setting, start.b_Help, start.b_StartGame })
 			Click(b.name, b.Click);
 
-		Console.WriteLine("== Level choice, Level1 = 2 saved");
+		Console.WriteLine("== Levels, Level1 = 2 saved");
 		PlayerPrefs.SetInt("Level1", 2);
 		var levels = ChooseLevel();
 		Engine.Step();
 		foreach (var l in levels)
 			Console.WriteLine("{0}: lock {1}, stars {2}, takes clicks {3}", l.name, l.lockLevel.renderer.enabled, Stars(l), l.button.enabled);
-		Click("Button_3", levels[2].button.Click);
-		Click("Button_2", levels[1].button.Click);
+		foreach (var l in levels.Reverse().Take(2))
+			Click(l.name, l.button.Click);
 		var widget = Engine.scene.Find(g => g.name == "LoadingWidget").GetComponent<LoadingWidgetControl>();
 		Console.WriteLine("level {0}; the loading widget plays {1}, snow at x = {2}", GameData.currentLevel, widget.animation1.playing, widget.snow.transform.localPosition.x);
 
@@ -109,7 +106,7 @@ public static class Example {
 			Click("Escape on " + platform, () => Engine.keyUp = KeyCode.Escape);
 		}
 
-		Console.WriteLine("== House-ad banner");
+		Console.WriteLine("== Banner");
 		new AdServer();
 		var texture = Banner().GetComponent<UITexture>();
 		Engine.Step(0.1f);

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 
-// The game's shared state, kept across scenes
 public class GameData {
 	
 	public static bool isDebugVersioin = false;

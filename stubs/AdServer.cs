@@ -1,4 +1,4 @@
-// Stand-in for the house-ad network: a small HTTP server on 127.0.0.1, made the web proxy as a device's setting would.
+// Stand-in for the house-ad network: an HTTP server on 127.0.0.1, made the web proxy as a device's setting would.
 using System;
 using System.IO;
 using System.Net;
@@ -32,7 +32,7 @@ public class AdServer {
 			? new BinaryReader(typeof(AdServer).Assembly.GetManifestResourceStream("banner.png")).ReadBytes(1 << 16)
 			: Encoding.UTF8.GetBytes(query["givelink"] != null ? "http://advertiser.example/landing?id=" + query["s"]
 				: "banner-vg-" + site + "md.request.php?s=" + query["s"] + "&click=1-vg-" + site + "banner.png");
-		stream.Write(Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Length: " + body.Length + "\r\nConnection: close\r\n\r\n"));
+		stream.Write(Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Length: " + body.Length + "\r\n\r\n"));
 		stream.Write(body);
 	}
 }

@@ -1,2 +1,2 @@
-// Stand-in for AnySDK (ads and billing): the scripts call none of it, so the namespace stays empty.
+// Stand-in for AnySDK (ads and billing), which the scripts never call: an empty namespace.
 namespace Anysdk { }

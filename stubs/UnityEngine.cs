@@ -12,7 +12,7 @@ namespace UnityEngine {
 	public class Object {
 		public virtual string name { get; set; }
 
-		// Copies the object, its children and components into the running scene; references inside point at the copies
+		// Copies into the running scene; references inside the copy point at the copies
 		public static Object Instantiate (Object original) {
 			var map = new Dictionary<Object, Object>();
 			var copy = Copy((GameObject)original, map);
@@ -38,11 +38,11 @@ namespace UnityEngine {
 
 	public class GameObject : Object {
 		public Transform transform;
-		internal List<Component> components = new List<Component>();
+		internal List<Component> components = new();
 		public GameObject (string name) { this.name = name; Engine.scene.Add(this); transform = AddComponent<Transform>(); }
-		public T AddComponent<T> () where T : Component, new() { return (T)Add(new T()); }
+		public T AddComponent<T> () where T : Component, new() => (T)Add(new T());
 		internal Component Add (Component c) { c.gameObject = this; components.Add(c); return c; }
-		public T GetComponent<T> () { return components.OfType<T>().FirstOrDefault(); }
+		public T GetComponent<T> () => components.OfType<T>().FirstOrDefault();
 
 		public void SendMessage (string methodName) {
 			foreach (var c in components)
@@ -52,23 +52,23 @@ namespace UnityEngine {
 
 	public class Component : Object {
 		public GameObject gameObject { get; internal set; }
-		public Transform transform { get { return gameObject.transform; } }
+		public Transform transform => gameObject.transform;
 		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
-		public Renderer renderer { get { return GetComponent<Renderer>(); } }
-		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
-		public T GetComponent<T> () { return gameObject.GetComponent<T>(); }
+		public Renderer renderer => GetComponent<Renderer>();
+		public AudioSource audio => GetComponent<AudioSource>();
+		public T GetComponent<T> () => gameObject.GetComponent<T>();
 	}
 
 	public class Behaviour : Component { public bool enabled = true; }
 
 	public class MonoBehaviour : Behaviour {
-		public void StartCoroutine (IEnumerator routine) { Engine.Run(routine); }
-		public static void print (object message) { Debug.Log(message); }
+		public void StartCoroutine (IEnumerator routine) => Engine.Run(routine);
+		public static void print (object message) => Debug.Log(message);
 	}
 
 	public class Transform : Component {
 		public Vector3 localPosition;
-		internal List<Transform> children = new List<Transform>();
+		internal List<Transform> children = new();
 		Transform p;
 		public Transform parent { get { return p; } set { p = value; value.children.Add(this); } }
 	}
@@ -88,34 +88,30 @@ namespace UnityEngine {
 	}
 
 	public class Camera : Behaviour {
-		public static Camera main { get { return Engine.scene.Select(g => g.GetComponent<Camera>()).First(c => c != null); } }
+		public static Camera main => Engine.scene.Select(g => g.GetComponent<Camera>()).First(c => c != null);
 	}
 
 	public static class Time { public static float deltaTime = 1f / 64; }
 
 	public enum KeyCode { Escape }
 
-	public static class Input {
-		public static bool GetKeyUp (KeyCode key) { return Engine.keyUp == key; }
-	}
+	public static class Input { public static bool GetKeyUp (KeyCode key) => Engine.keyUp == key; }
 
 	public enum RuntimePlatform { WindowsPlayer, Android }
 
 	public static class Application {
 		public static RuntimePlatform platform;
-		public static void LoadLevel (string name) { Engine.Record("LoadLevel " + name); }
-		public static void Quit () { Engine.Record("Quit"); }
-		public static void OpenURL (string url) { Engine.Record("OpenURL " + url); }
+		public static void LoadLevel (string name) => Engine.Record("LoadLevel " + name);
+		public static void Quit () => Engine.Record("Quit");
+		public static void OpenURL (string url) => Engine.Record("OpenURL " + url);
 	}
 
-	public static class Debug {
-		public static void Log (object message) { Console.WriteLine(message); }
-	}
+	public static class Debug { public static void Log (object message) => Console.WriteLine(message); }
 
 	public static class PlayerPrefs {
-		internal static Dictionary<string, object> saved = new Dictionary<string, object>();
-		public static int GetInt (string key, int defaultValue) { return saved.TryGetValue(key, out var v) ? (int)v : defaultValue; }
-		public static float GetFloat (string key, float defaultValue) { return saved.TryGetValue(key, out var v) ? (float)v : defaultValue; }
+		internal static Dictionary<string, object> saved = new();
+		public static int GetInt (string key, int defaultValue) => saved.TryGetValue(key, out var v) ? (int)v : defaultValue;
+		public static float GetFloat (string key, float defaultValue) => saved.TryGetValue(key, out var v) ? (float)v : defaultValue;
 		public static void SetInt (string key, int value) { saved[key] = value; }
 		public static void SetFloat (string key, float value) { saved[key] = value; }
 	}
@@ -129,7 +125,7 @@ namespace UnityEngine {
 	public class WWW {
 		public byte[] bytes;
 		public WWW (string url) { bytes = new HttpClient().GetByteArrayAsync(url).Result; }
-		public string text { get { return Encoding.UTF8.GetString(bytes); } }
+		public string text => Encoding.UTF8.GetString(bytes);
 
 		// The PNG's width and height
 		public void LoadImageIntoTexture (Texture2D tex) {
@@ -148,23 +144,21 @@ namespace UnityEngine {
 
 	public static class Screen { public static int width = 800, height = 600; }
 
-	public class AddComponentMenu : Attribute {
-		public AddComponentMenu (string menuName) { }
-	}
+	public class AddComponentMenu : Attribute { public AddComponentMenu (string menuName) { } }
 
 	// The engine's own part, which the host calls
 	public static class Engine {
-		public static List<GameObject> scene = new List<GameObject>(); // every object of the running scene
+		public static List<GameObject> scene = new(); // every object of the running scene
 		public static float time;
-		public static List<string> log = new List<string>(); // what LoadLevel, Quit and OpenURL were asked
+		public static List<string> log = new(); // what LoadLevel, Quit and OpenURL were asked
 		public static KeyCode? keyUp; // for one frame
-		static List<(IEnumerator routine, float at)> routines = new List<(IEnumerator, float)>();
-		static HashSet<Behaviour> on = new HashSet<Behaviour>(), started = new HashSet<Behaviour>();
+		static List<(IEnumerator routine, float at)> routines = new();
+		static HashSet<Behaviour> on = new(), started = new();
 
 		public static void NewScene () { scene.Clear(); routines.Clear(); on.Clear(); started.Clear(); }
 
 		// A fresh device
-		public static void Reset () { NewScene(); PlayerPrefs.saved.Clear(); log.Clear(); time = 0; Application.platform = 0; }
+		public static void Reset () { NewScene(); PlayerPrefs.saved.Clear(); log.Clear(); Application.platform = 0; }
 
 		public static void Step (float seconds) { for (float end = time + seconds; time < end; ) Step(); }
 
@@ -186,7 +180,7 @@ namespace UnityEngine {
 			keyUp = null;
 		}
 
-		// Runs to the next yield: WaitForSeconds resumes after that much game time, anything else next frame
+		// Runs to the next yield; WaitForSeconds resumes after its game time, else next frame
 		internal static void Run (IEnumerator routine) {
 			if (routine.MoveNext())
 				routines.Add((routine, time + (routine.Current is WaitForSeconds w ? w.seconds : Time.deltaTime)));

@@ -1,4 +1,4 @@
-// Stand-in for 2D Toolkit (tk2d): only what the game's scripts call.
+// Stand-in for 2D Toolkit (tk2d): only what the scripts call.
 using System;
 using UnityEngine;
 
@@ -7,8 +7,8 @@ public class tk2dUIItem : MonoBehaviour {
 
 	// A click the host fires; a disabled item takes none
 	public void Click () {
-		if (enabled && OnClick != null)
-			OnClick();
+		if (enabled)
+			OnClick?.Invoke();
 	}
 }
 
@@ -16,7 +16,7 @@ public class tk2dSprite : MonoBehaviour {
 	public int spriteId;
 	public string[] spriteNames; // the sprite collection's names, set by the scene
 
-	public int GetSpriteIdByName (string name) { return Array.IndexOf(spriteNames, name); }
+	public int GetSpriteIdByName (string name) => Array.IndexOf(spriteNames, name);
 }
 
 public class tk2dSpriteAnimator : MonoBehaviour {

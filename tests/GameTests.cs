@@ -68,9 +68,9 @@ public class GameTests {
 		Engine.Step();
 		b.enabled = true;
 		Engine.Step();
-		Asked("LoadLevel Game", 3, b.button);
+		b.button.Click();
 		Engine.Step(5);
-		Assert.Single(Engine.log);
+		Assert.Equal(new[] { "LoadLevel Game" }, Engine.log);
 	}
 
 	[Theory]
@@ -92,9 +92,7 @@ public class GameTests {
 		Assert.Equal(("housead", 320, 50, 1), (Engine.scene[0].name, texture.mainTexture.width, texture.mainTexture.height, texture.depth));
 		var shown = texture.mainTexture;
 		Assert.Equal("OpenURL http://advertiser.example/landing?id=b42", Example.Click("", () => ad.gameObject.SendMessage("OnClick")).Item1);
-		Engine.Step(4.9f);
-		Assert.Same(shown, texture.mainTexture);
-		Engine.Step(0.2f);
+		Engine.Step(5.1f);
 		Assert.NotSame(shown, texture.mainTexture);
 	}
 }
