@@ -21,7 +21,7 @@ public static class Example {
 	}
 
 	public static StartSurfaceControl StartSurface () {
-		// The loading widget's prefab, made before the scene and so outside it
+		// The loading widget's prefab, outside the scene
 		var loading = Make("LoadingWidget");
 		var widget = loading.AddComponent<LoadingWidgetControl>();
 		widget.animation1 = loading.AddComponent<tk2dSpriteAnimator>();
@@ -111,9 +111,7 @@ public static class Example {
 		var texture = Banner().GetComponent<UITexture>();
 		Engine.Step(0.1f);
 		Console.WriteLine("root renamed {0}; banner {1}x{2} at depth {3}", Engine.scene[0].name, texture.mainTexture.width, texture.mainTexture.height, texture.depth);
-		var shown = texture.mainTexture;
 		Click("banner", () => texture.gameObject.SendMessage("OnClick"));
 		Engine.Step(5.1f);
-		Console.WriteLine("5 s later, a new banner: {0}", texture.mainTexture != shown);
 	}
 }

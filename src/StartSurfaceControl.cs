@@ -149,7 +149,7 @@ public class StartSurfaceControl : MonoBehaviour {
 	System.Collections.IEnumerator ShowMovie()
 	{
 		float m_time = 1.5f;
-		iTween.MoveFrom(b_StartGame.gameObject, new Vector3(b_Setting.gameObject.transform.localPosition.x+1, b_Setting.gameObject.transform.localPosition.y, b_Setting.gameObject.transform.localPosition.z), m_time);
+		iTween.MoveFrom(b_StartGame.gameObject, new Vector3(b_StartGame.gameObject.transform.localPosition.x+1, b_StartGame.gameObject.transform.localPosition.y, b_StartGame.gameObject.transform.localPosition.z), m_time);
 		// Help starts 2 units to the right and More Games 3 units, and both arrive in the same 1.5
 		// s.
 		iTween.MoveFrom(b_Help.gameObject, new Vector3(b_Help.gameObject.transform.localPosition.x+2, b_Help.gameObject.transform.localPosition.y, b_Help.gameObject.transform.localPosition.z), m_time);

@@ -48,11 +48,13 @@ IEnumerator loadbanner()
 	WWW www = new WWW("http://ads.example/md.request.php?s="+bannerid+"&o=YOUR_APP_ID&rt=android_app&u=Mozilla&o2=null&t=0&connection_type=null&listads=&c.mraid=1&sdk=banner&u_wv=MozillaAndroid");
 	yield return www;
 	string[] arr =www.text.Split(new string[]{"-vg-"}, StringSplitOptions.None);
+	if (www.error != null || arr.Length < 3) yield break;
 	bannerurl = arr[1].ToString();
 	print(" load img "+arr[2].ToString());
 	www = new WWW(arr[2].ToString());
-		bannerimg = new Texture2D(300,250, TextureFormat.DXT1, false);
+		if (bannerimg == null) bannerimg = new Texture2D(300,250, TextureFormat.DXT1, false);
 		yield return www;
+		if (www.error != null) yield break;
 		www.LoadImageIntoTexture(bannerimg);
 		
 		print("start " + Screen.width);
@@ -82,10 +84,10 @@ this.gameObject.GetComponent<UITexture>().mainTexture = bannerimg;
 
 IEnumerator makeclick()
 {
-	
+	if (!loadedinfo) yield break;
 WWW www = new WWW (bannerurl+"&givelink=1");
 yield return www;
-Application.OpenURL(www.text);
+if (www.error == null) Application.OpenURL(www.text);
 
 	StartCoroutine(loadnewbanner());
 	

@@ -1,4 +1,4 @@
-// Stand-in for the house-ad network: an HTTP server on 127.0.0.1, made the web proxy as a device's setting would.
+// Stand-in for the house-ad network: an HTTP server on 127.0.0.1, set as the web proxy.
 using System;
 using System.IO;
 using System.Net;

@@ -12,7 +12,7 @@ namespace UnityEngine {
 	public class Object {
 		public virtual string name { get; set; }
 
-		// Copies into the running scene; references inside the copy point at the copies
+		// References inside the copy point at the copies
 		public static Object Instantiate (Object original) {
 			var map = new Dictionary<Object, Object>();
 			var copy = Copy((GameObject)original, map);
@@ -121,10 +121,14 @@ namespace UnityEngine {
 		public WaitForSeconds (float seconds) { this.seconds = seconds; }
 	}
 
-	// Downloads at once with HttpClient, which follows the proxy setting
+	// Downloads at once; the text is empty on failure
 	public class WWW {
-		public byte[] bytes;
-		public WWW (string url) { bytes = new HttpClient().GetByteArrayAsync(url).Result; }
+		public byte[] bytes = { };
+		public string error;
+		public WWW (string url) {
+			try { bytes = new HttpClient().GetByteArrayAsync(url).Result; }
+			catch (Exception e) { error = e.Message; }
+		}
 		public string text => Encoding.UTF8.GetString(bytes);
 
 		// The PNG's width and height
@@ -146,11 +150,10 @@ namespace UnityEngine {
 
 	public class AddComponentMenu : Attribute { public AddComponentMenu (string menuName) { } }
 
-	// The engine's own part, which the host calls
 	public static class Engine {
-		public static List<GameObject> scene = new(); // every object of the running scene
+		public static List<GameObject> scene = new();
 		public static float time;
-		public static List<string> log = new(); // what LoadLevel, Quit and OpenURL were asked
+		public static List<string> log = new(); // what the scripts asked
 		public static KeyCode? keyUp; // for one frame
 		static List<(IEnumerator routine, float at)> routines = new();
 		static HashSet<Behaviour> on = new(), started = new();
@@ -180,7 +183,7 @@ namespace UnityEngine {
 			keyUp = null;
 		}
 
-		// Runs to the next yield; WaitForSeconds resumes after its game time, else next frame
+		// Runs to the next yield
 		internal static void Run (IEnumerator routine) {
 			if (routine.MoveNext())
 				routines.Add((routine, time + (routine.Current is WaitForSeconds w ? w.seconds : Time.deltaTime)));

@@ -90,9 +90,12 @@ public class GameTests {
 		var texture = ad.GetComponent<UITexture>();
 		Engine.Step(0.1f);
 		Assert.Equal(("housead", 320, 50, 1), (Engine.scene[0].name, texture.mainTexture.width, texture.mainTexture.height, texture.depth));
-		var shown = texture.mainTexture;
+		texture.mainTexture.width = 0;
 		Assert.Equal("OpenURL http://advertiser.example/landing?id=b42", Example.Click("", () => ad.gameObject.SendMessage("OnClick")).Item1);
 		Engine.Step(5.1f);
-		Assert.NotSame(shown, texture.mainTexture);
+		Assert.Equal(320, texture.mainTexture.width);
+		System.Net.Http.HttpClient.DefaultProxy = new System.Net.WebProxy("127.0.0.1", 1); // refused
+		Assert.Null(Example.Click("", () => ad.gameObject.SendMessage("OnClick")).Item1);
+		Engine.Step(0.1f); // the reload fails
 	}
 }
