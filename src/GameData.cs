@@ -3,9 +3,9 @@ using System.Collections;
 
 public class GameData {
 	
-	public static bool isDebugVersioin = false;
+	public static bool isDebugVersion = false;
 	public static bool isPC = true;
-	public static bool isEnglisgVersion;
+	public static bool isEnglishVersion;
 	public static bool isOnSound;
 	public static bool isOnBgm;
 	public static float soundValue;

@@ -21,7 +21,7 @@ public class LevelButtonControl : MonoBehaviour {
 		// "Button_12" gives 12. A name with no number there throws.
 		level = System.Convert.ToInt32 (button.name.Substring(7));
 		
-		if (GameData.isDebugVersioin == true) {
+		if (GameData.isDebugVersion == true) {
 			// -1 means no grade is saved yet. 0 to 3 is the number of stars earned.
 			grade = PlayerPrefs.GetInt("DebugLevel" + level.ToString(), -1);
 		} else {
@@ -86,7 +86,7 @@ public class LevelButtonControl : MonoBehaviour {
 		}
 		
 		// The debug version opens every level, whatever grades are saved.
-		if (GameData.isDebugVersioin == true){
+		if (GameData.isDebugVersion == true){
 			SetButtonEnable(true);
 		}
 	

@@ -119,7 +119,7 @@ public class StartSurfaceControl : MonoBehaviour {
 		
 		
 		
-			GameData.isEnglisgVersion = true;
+			GameData.isEnglishVersion = true;
 		
 		
 		// A stored value above 1.001 means on. With no saved key the default of 2.0 turns sound

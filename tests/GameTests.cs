@@ -4,7 +4,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 public class GameTests {
-	public GameTests () { Engine.Reset(); GameData.isDebugVersioin = false; }
+	public GameTests () { Engine.Reset(); GameData.isDebugVersion = false; }
 
 	static StartSurfaceControl Start () { var s = Example.StartSurface(); Engine.Step(); return s; }
 
@@ -53,7 +53,7 @@ public class GameTests {
 	[InlineData(false, 5, "DDD", true, true)]
 	[InlineData(true, -1, "DDD", false, true)]
 	public void LevelRules (bool debug, int grade, string stars, bool locked, bool nextOpen) {
-		GameData.isDebugVersioin = debug;
+		GameData.isDebugVersion = debug;
 		PlayerPrefs.SetInt("Level1", grade);
 		var b = Levels();
 		Assert.Equal((true, stars, locked), (b[0].button.enabled, Example.Stars(b[0]), b[0].lockLevel.renderer.enabled));
