@@ -28,7 +28,7 @@ float newObjectHeight;
 
 void Start(){
 
-	this.gameObject.transform.parent.transform.parent.transform.parent.transform.parent.name = "housead";
+	transform.parent.parent.parent.parent.name = "housead";
 	StartCoroutine(loadbanner());
 }
 
@@ -49,9 +49,9 @@ IEnumerator loadbanner()
 	yield return www;
 	string[] arr =www.text.Split(new string[]{"-vg-"}, StringSplitOptions.None);
 	if (www.error != null || arr.Length < 3) yield break;
-	bannerurl = arr[1].ToString();
-	print(" load img "+arr[2].ToString());
-	www = new WWW(arr[2].ToString());
+	bannerurl = arr[1];
+	print(" load img "+arr[2]);
+	www = new WWW(arr[2]);
 		if (bannerimg == null) bannerimg = new Texture2D(300,250, TextureFormat.DXT1, false);
 		yield return www;
 		if (www.error != null) yield break;
@@ -61,18 +61,9 @@ IEnumerator loadbanner()
 
 
 
-		 float ratioscale =1;
-		
-		
 	 newObjectWidth = bwidth;
 		 newObjectHeight = bheight;
 
-		Vector3 scale;
-		
-		scale = new Vector3(Screen.width /800, Screen.height/600, 1);
-		
-	
-		
 loadedinfo = true;
 print("loadbanner");
 this.gameObject.GetComponent<UITexture>().mainTexture = bannerimg;

@@ -146,7 +146,7 @@ namespace UnityEngine {
 		public Texture2D (int width, int height, TextureFormat format, bool mipmap) { this.width = width; this.height = height; }
 	}
 
-	public static class Screen { public static int width = 800, height = 600; }
+	public static class Screen { public static int width = 800; }
 
 	public class AddComponentMenu : Attribute { public AddComponentMenu (string menuName) { } }
 
