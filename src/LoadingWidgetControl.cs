@@ -10,7 +10,7 @@ public class LoadingWidgetControl : MonoBehaviour {
 	void Start () {
 		
 		
-		animation1.GetComponent<tk2dSpriteAnimator>().Play("Dot");
+		animation1.Play("Dot");
 	}
 	
 	// Update is called once per frame

@@ -146,7 +146,7 @@ public class StartSurfaceControl : MonoBehaviour {
 		Camera.main.audio.volume = GameData.bgmValue;
     }
 	
-	System.Collections.IEnumerator ShowMovie()
+	IEnumerator ShowMovie()
 	{
 		float m_time = 1.5f;
 		iTween.MoveFrom(b_StartGame.gameObject, new Vector3(b_StartGame.gameObject.transform.localPosition.x+1, b_StartGame.gameObject.transform.localPosition.y, b_StartGame.gameObject.transform.localPosition.z), m_time);
